@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace EVTELIN.Terminal
+{
+	public partial class App : Application
+	{
+	}
+}

@@ -1,0 +1,14 @@
+using EVTELIN.Terminal.Core;
+using System.Windows;
+
+namespace EVTELIN.Terminal
+{
+	public partial class MainWindow : Window
+	{
+		public MainWindow()
+		{
+			InitializeComponent();
+			this.DataContext = new ComTerminalListViewModel();
+		}
+	}
+}

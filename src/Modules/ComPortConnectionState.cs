@@ -1,0 +1,11 @@
+namespace EVTELIN.Terminal.Modules
+{
+	public enum ComPortConnectionState
+	{
+		IDLE,
+		ComOpen,
+		ComClose,
+		ConsoleCommandReceived,
+		ValueChanged,
+	}
+}

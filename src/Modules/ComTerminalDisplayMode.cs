@@ -1,0 +1,7 @@
+namespace EVTELIN.Terminal.Modules
+{
+	public enum ComTerminalDisplayMode
+	{
+		Char,
+	}
+}

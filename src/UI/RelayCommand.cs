@@ -1,0 +1,38 @@
+using System;
+using System.Windows.Input;
+
+namespace EVTELIN.Terminal.UI
+{
+	/// <summary>
+	/// A command that runs an Action and can always execute.
+	/// </summary>
+	public class RelayCommand : ICommand
+	{
+		private readonly Action execute;
+
+		public RelayCommand(Action execute)
+		{
+			this.execute = execute;
+		}
+
+		public event EventHandler CanExecuteChanged
+		{
+			add
+			{
+			}
+			remove
+			{
+			}
+		}
+
+		public bool CanExecute(object parameter)
+		{
+			return true;
+		}
+
+		public void Execute(object parameter)
+		{
+			this.execute();
+		}
+	}
+}
