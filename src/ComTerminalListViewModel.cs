@@ -91,8 +91,8 @@ namespace EVTELIN.Terminal.Core
 		private SerialPort mainComPort;
 		private bool comPortIsOpen = false;
 		/// <summary>
-		/// Relative to the application base directory. The System folder is not created here, so
-		/// writes fail if it is missing.
+		/// Relative to the application base directory. LoadDefaults creates the System folder if it
+		/// is missing.
 		/// </summary>
 		private String CofigurationFilePath = AppDomain.CurrentDomain.BaseDirectory + "/System/app.cfg";
 
@@ -2489,6 +2489,7 @@ namespace EVTELIN.Terminal.Core
 		{
 			if (!File.Exists(CofigurationFilePath))
 			{
+				Directory.CreateDirectory(Path.GetDirectoryName(CofigurationFilePath));
 				File.AppendAllText(CofigurationFilePath, String.Empty);
 			}
 			AllowAutoScroll = true;

@@ -65,6 +65,9 @@ namespace ComTerminal.Tests
 		public void MissingFileGivesTheDefaultsAndACompleteFile()
 		{
 			AssertDefaultsAndCompleteFile(new ComTerminalListViewModel());
+
+			Directory.Delete(Path.GetDirectoryName(this.configFile), true);
+			AssertDefaultsAndCompleteFile(new ComTerminalListViewModel());
 		}
 
 		[Fact]
