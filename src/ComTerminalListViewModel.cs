@@ -2578,7 +2578,8 @@ namespace EVTELIN.Terminal.Core
 		/// Rebuilds the statistics for channel 0. A new PointsChMonitor is created on every call
 		/// instead of changing the existing one. PointsChMonitor does not override Equals, so the
 		/// setter compares references. A fresh instance therefore always raises "PointsMonitors0".
-		/// Changing fields on the old instance would raise nothing.
+		/// Its fields are filled after that, so the change is raised again at the end for the
+		/// view to read the new values.
 		/// </summary>
 		public void UpdateSeries0Statistics(int pointsNum, double smRate, uint timeMicros)
 		{
@@ -2596,14 +2597,14 @@ namespace EVTELIN.Terminal.Core
 				PointsMonitors0.SampleRate = String.Format(CultureInfo.CurrentCulture, "{0:F3} sps", smRate);
 			}
 			// Splits the time into whole milliseconds and leftover microseconds. For example,
-			// 83456789 µs gives Millis 83456 and Micros 789, shown as "01:23.456.789". Only the
-			// Minutes component of the TimeSpan is printed, so whole hours are dropped: 3600000000
-			// µs shows as "00:00.000.000".
+			// 83456789 µs gives Millis 83456 and Micros 789, shown as "01:23.456.789". The total
+			// minutes are printed, so 3600000000 µs shows as "60:00.000.000".
 			uint Millis = timeMicros / 1000;
 			uint Micros = timeMicros % 1000;
-			PointsMonitors0.Time = String.Format(CultureInfo.CurrentCulture, "{0:D2}:{1:D2}.{2:D3}.{3:D3}", TimeSpan.FromMilliseconds(Millis).Minutes, TimeSpan.FromMilliseconds(Millis).Seconds, TimeSpan.FromMilliseconds(Millis).Milliseconds, Micros);
+			PointsMonitors0.Time = String.Format(CultureInfo.CurrentCulture, "{0:D2}:{1:D2}.{2:D3}.{3:D3}", (int)TimeSpan.FromMilliseconds(Millis).TotalMinutes, TimeSpan.FromMilliseconds(Millis).Seconds, TimeSpan.FromMilliseconds(Millis).Milliseconds, Micros);
 			PointsMonitors0.PointsCount = pointsNum;
 			PointsMonitors0.PointsCountString = pointsNum.ToString();
+			this.OnPropertyChanged("PointsMonitors0");
 		}
 
 		/// <summary>
@@ -2624,9 +2625,10 @@ namespace EVTELIN.Terminal.Core
 			}
 			uint Millis = timeMicros / 1000;
 			uint Micros = timeMicros % 1000;
-			PointsMonitors1.Time = String.Format(CultureInfo.CurrentCulture, "{0:D2}:{1:D2}.{2:D3}.{3:D3}", TimeSpan.FromMilliseconds(Millis).Minutes, TimeSpan.FromMilliseconds(Millis).Seconds, TimeSpan.FromMilliseconds(Millis).Milliseconds, Micros);
+			PointsMonitors1.Time = String.Format(CultureInfo.CurrentCulture, "{0:D2}:{1:D2}.{2:D3}.{3:D3}", (int)TimeSpan.FromMilliseconds(Millis).TotalMinutes, TimeSpan.FromMilliseconds(Millis).Seconds, TimeSpan.FromMilliseconds(Millis).Milliseconds, Micros);
 			PointsMonitors1.PointsCount = pointsNum;
 			PointsMonitors1.PointsCountString = pointsNum.ToString();
+			this.OnPropertyChanged("PointsMonitors1");
 		}
 
 		/// <summary>
@@ -2647,9 +2649,10 @@ namespace EVTELIN.Terminal.Core
 			}
 			uint Millis = timeMicros / 1000;
 			uint Micros = timeMicros % 1000;
-			PointsMonitors2.Time = String.Format(CultureInfo.CurrentCulture, "{0:D2}:{1:D2}.{2:D3}.{3:D3}", TimeSpan.FromMilliseconds(Millis).Minutes, TimeSpan.FromMilliseconds(Millis).Seconds, TimeSpan.FromMilliseconds(Millis).Milliseconds, Micros);
+			PointsMonitors2.Time = String.Format(CultureInfo.CurrentCulture, "{0:D2}:{1:D2}.{2:D3}.{3:D3}", (int)TimeSpan.FromMilliseconds(Millis).TotalMinutes, TimeSpan.FromMilliseconds(Millis).Seconds, TimeSpan.FromMilliseconds(Millis).Milliseconds, Micros);
 			PointsMonitors2.PointsCount = pointsNum;
 			PointsMonitors2.PointsCountString = pointsNum.ToString();
+			this.OnPropertyChanged("PointsMonitors2");
 		}
 
 		/// <summary>
@@ -2670,9 +2673,10 @@ namespace EVTELIN.Terminal.Core
 			}
 			uint Millis = timeMicros / 1000;
 			uint Micros = timeMicros % 1000;
-			PointsMonitors3.Time = String.Format(CultureInfo.CurrentCulture, "{0:D2}:{1:D2}.{2:D3}.{3:D3}", TimeSpan.FromMilliseconds(Millis).Minutes, TimeSpan.FromMilliseconds(Millis).Seconds, TimeSpan.FromMilliseconds(Millis).Milliseconds, Micros);
+			PointsMonitors3.Time = String.Format(CultureInfo.CurrentCulture, "{0:D2}:{1:D2}.{2:D3}.{3:D3}", (int)TimeSpan.FromMilliseconds(Millis).TotalMinutes, TimeSpan.FromMilliseconds(Millis).Seconds, TimeSpan.FromMilliseconds(Millis).Milliseconds, Micros);
 			PointsMonitors3.PointsCount = pointsNum;
 			PointsMonitors3.PointsCountString = pointsNum.ToString();
+			this.OnPropertyChanged("PointsMonitors3");
 		}
 
 		/// <summary>
@@ -2693,9 +2697,10 @@ namespace EVTELIN.Terminal.Core
 			}
 			uint Millis = timeMicros / 1000;
 			uint Micros = timeMicros % 1000;
-			PointsMonitors4.Time = String.Format(CultureInfo.CurrentCulture, "{0:D2}:{1:D2}.{2:D3}.{3:D3}", TimeSpan.FromMilliseconds(Millis).Minutes, TimeSpan.FromMilliseconds(Millis).Seconds, TimeSpan.FromMilliseconds(Millis).Milliseconds, Micros);
+			PointsMonitors4.Time = String.Format(CultureInfo.CurrentCulture, "{0:D2}:{1:D2}.{2:D3}.{3:D3}", (int)TimeSpan.FromMilliseconds(Millis).TotalMinutes, TimeSpan.FromMilliseconds(Millis).Seconds, TimeSpan.FromMilliseconds(Millis).Milliseconds, Micros);
 			PointsMonitors4.PointsCount = pointsNum;
 			PointsMonitors4.PointsCountString = pointsNum.ToString();
+			this.OnPropertyChanged("PointsMonitors4");
 		}
 
 		/// <summary>
@@ -2716,9 +2721,10 @@ namespace EVTELIN.Terminal.Core
 			}
 			uint Millis = timeMicros / 1000;
 			uint Micros = timeMicros % 1000;
-			PointsMonitors5.Time = String.Format(CultureInfo.CurrentCulture, "{0:D2}:{1:D2}.{2:D3}.{3:D3}", TimeSpan.FromMilliseconds(Millis).Minutes, TimeSpan.FromMilliseconds(Millis).Seconds, TimeSpan.FromMilliseconds(Millis).Milliseconds, Micros);
+			PointsMonitors5.Time = String.Format(CultureInfo.CurrentCulture, "{0:D2}:{1:D2}.{2:D3}.{3:D3}", (int)TimeSpan.FromMilliseconds(Millis).TotalMinutes, TimeSpan.FromMilliseconds(Millis).Seconds, TimeSpan.FromMilliseconds(Millis).Milliseconds, Micros);
 			PointsMonitors5.PointsCount = pointsNum;
 			PointsMonitors5.PointsCountString = pointsNum.ToString();
+			this.OnPropertyChanged("PointsMonitors5");
 		}
 
 		/// <summary>
@@ -2739,9 +2745,10 @@ namespace EVTELIN.Terminal.Core
 			}
 			uint Millis = timeMicros / 1000;
 			uint Micros = timeMicros % 1000;
-			PointsMonitors6.Time = String.Format(CultureInfo.CurrentCulture, "{0:D2}:{1:D2}.{2:D3}.{3:D3}", TimeSpan.FromMilliseconds(Millis).Minutes, TimeSpan.FromMilliseconds(Millis).Seconds, TimeSpan.FromMilliseconds(Millis).Milliseconds, Micros);
+			PointsMonitors6.Time = String.Format(CultureInfo.CurrentCulture, "{0:D2}:{1:D2}.{2:D3}.{3:D3}", (int)TimeSpan.FromMilliseconds(Millis).TotalMinutes, TimeSpan.FromMilliseconds(Millis).Seconds, TimeSpan.FromMilliseconds(Millis).Milliseconds, Micros);
 			PointsMonitors6.PointsCount = pointsNum;
 			PointsMonitors6.PointsCountString = pointsNum.ToString();
+			this.OnPropertyChanged("PointsMonitors6");
 		}
 
 		/// <summary>
@@ -2762,9 +2769,10 @@ namespace EVTELIN.Terminal.Core
 			}
 			uint Millis = timeMicros / 1000;
 			uint Micros = timeMicros % 1000;
-			PointsMonitors7.Time = String.Format(CultureInfo.CurrentCulture, "{0:D2}:{1:D2}.{2:D3}.{3:D3}", TimeSpan.FromMilliseconds(Millis).Minutes, TimeSpan.FromMilliseconds(Millis).Seconds, TimeSpan.FromMilliseconds(Millis).Milliseconds, Micros);
+			PointsMonitors7.Time = String.Format(CultureInfo.CurrentCulture, "{0:D2}:{1:D2}.{2:D3}.{3:D3}", (int)TimeSpan.FromMilliseconds(Millis).TotalMinutes, TimeSpan.FromMilliseconds(Millis).Seconds, TimeSpan.FromMilliseconds(Millis).Milliseconds, Micros);
 			PointsMonitors7.PointsCount = pointsNum;
 			PointsMonitors7.PointsCountString = pointsNum.ToString();
+			this.OnPropertyChanged("PointsMonitors7");
 		}
 
 		#endregion Statistics

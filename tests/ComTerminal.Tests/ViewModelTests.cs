@@ -90,12 +90,12 @@ namespace ComTerminal.Tests
 		public void StatisticsShowKspsAboveOneThousandAndSplitTheTime()
 		{
 			CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
-			List<string> changed = new List<string>();
-			this.viewModel.PropertyChanged += (sender, e) => changed.Add(e.PropertyName);
+			List<string> seenRates = new List<string>();
+			this.viewModel.PropertyChanged += (sender, e) => seenRates.Add(e.PropertyName + " " + this.viewModel.PointsMonitors0.SampleRate);
 
 			this.viewModel.UpdateSeries0Statistics(10, 2500, 83456789);
 
-			Assert.Equal(new[] { "PointsMonitors0" }, changed);
+			Assert.Equal("PointsMonitors0 2.500 Ksps", seenRates[seenRates.Count - 1]);
 			Assert.Equal("2.500 Ksps", this.viewModel.PointsMonitors0.SampleRate);
 			Assert.Equal("01:23.456.789", this.viewModel.PointsMonitors0.Time);
 			Assert.Equal(10, this.viewModel.PointsMonitors0.PointsCount);
@@ -108,6 +108,10 @@ namespace ComTerminal.Tests
 			Assert.Equal("00:00.001.500", this.viewModel.PointsMonitors7.Time);
 			Assert.Equal(3, this.viewModel.PointsMonitors7.PointsCount);
 			Assert.Equal("2.500 Ksps", this.viewModel.PointsMonitors0.SampleRate);
+
+			this.viewModel.UpdateSeries1Statistics(3, 1000, 3723000000);
+
+			Assert.Equal("62:03.000.000", this.viewModel.PointsMonitors1.Time);
 		}
 	}
 }
