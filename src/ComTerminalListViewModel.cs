@@ -94,7 +94,7 @@ namespace EVTELIN.Terminal.Core
 		/// Relative to the application base directory. LoadDefaults creates the System folder if it
 		/// is missing.
 		/// </summary>
-		private String CofigurationFilePath = AppDomain.CurrentDomain.BaseDirectory + "/System/app.cfg";
+		private String ConfigurationFilePath = AppDomain.CurrentDomain.BaseDirectory + "/System/app.cfg";
 
 		private string comPortReceivedData;
 		private bool newDataAveliable = false;
@@ -1817,7 +1817,7 @@ namespace EVTELIN.Terminal.Core
 		/// <summary>
 		/// LoadConfiguration runs before the channel arrays and monitors exist. It only sets
 		/// settings properties and does not touch PointsChannel or the monitors.
-		/// CofigurationFilePath is already set by its field initialiser at this point.
+		/// ConfigurationFilePath is already set by its field initialiser at this point.
 		/// </summary>
 		public ComTerminalListViewModel()
 		{
@@ -2369,10 +2369,10 @@ namespace EVTELIN.Terminal.Core
 		/// </summary>
 		public void SaveConfiguration()
 		{
-			if (!File.Exists(CofigurationFilePath))
+			if (!File.Exists(ConfigurationFilePath))
 			{
 				// Create a file to write to.
-				File.AppendAllText(CofigurationFilePath, String.Empty);
+				File.AppendAllText(ConfigurationFilePath, String.Empty);
 			}
 
 			JObject tmObjConfig = new JObject();
@@ -2413,7 +2413,7 @@ namespace EVTELIN.Terminal.Core
 
 			// WriteAllText replaces any earlier content, so keys that are no longer written are
 			// dropped from the file.
-			File.WriteAllText(CofigurationFilePath, tmObjConfig.ToString());
+			File.WriteAllText(ConfigurationFilePath, tmObjConfig.ToString());
 		}
 
 		/// <summary>
@@ -2425,7 +2425,7 @@ namespace EVTELIN.Terminal.Core
 		/// </summary>
 		public void LoadConfiguration()
 		{
-			if (!File.Exists(CofigurationFilePath))
+			if (!File.Exists(ConfigurationFilePath))
 			{
 				LoadDefaults();
 			}
@@ -2433,7 +2433,7 @@ namespace EVTELIN.Terminal.Core
 			try
 			{
 
-				String objParams = File.ReadAllText(CofigurationFilePath);
+				String objParams = File.ReadAllText(ConfigurationFilePath);
 
 				JObject tmObjConfig = JObject.Parse(objParams);
 
@@ -2487,10 +2487,10 @@ namespace EVTELIN.Terminal.Core
 		/// </summary>
 		public void LoadDefaults()
 		{
-			if (!File.Exists(CofigurationFilePath))
+			if (!File.Exists(ConfigurationFilePath))
 			{
-				Directory.CreateDirectory(Path.GetDirectoryName(CofigurationFilePath));
-				File.AppendAllText(CofigurationFilePath, String.Empty);
+				Directory.CreateDirectory(Path.GetDirectoryName(ConfigurationFilePath));
+				File.AppendAllText(ConfigurationFilePath, String.Empty);
 			}
 			AllowAutoScroll = true;
 			MonitorBackground = "000000";
@@ -2565,7 +2565,7 @@ namespace EVTELIN.Terminal.Core
 			tmObjConfig.Add("ComPortParityPos", IndexOfComPortParity);
 			tmObjConfig.Add("ComPortStopBitsPos", IndexOfComPortStopBits);
 
-			File.WriteAllText(CofigurationFilePath, tmObjConfig.ToString());
+			File.WriteAllText(ConfigurationFilePath, tmObjConfig.ToString());
 		}
 
 
