@@ -893,7 +893,7 @@ namespace EVTELIN.Terminal.Core
 			}
 		}
 
-		public int XScateSelectedIndex
+		public int XScaleSelectedIndex
 		{
 			get
 			{
@@ -906,11 +906,11 @@ namespace EVTELIN.Terminal.Core
 					return;
 				}
 				this.xScaleSelectedIndex = value;
-				this.OnPropertyChanged("XScateSelectedIndex");
+				this.OnPropertyChanged("XScaleSelectedIndex");
 			}
 		}
 
-		public int YScateSelectedIndex
+		public int YScaleSelectedIndex
 		{
 			get
 			{
@@ -923,7 +923,7 @@ namespace EVTELIN.Terminal.Core
 					return;
 				}
 				this.yScaleSelectedIndex = value;
-				this.OnPropertyChanged("YScateSelectedIndex");
+				this.OnPropertyChanged("YScaleSelectedIndex");
 			}
 		}
 
@@ -2392,11 +2392,11 @@ namespace EVTELIN.Terminal.Core
 
 			tmObjConfig.Add("EnMainGridX", AxisXMainGridEnabled);
 			tmObjConfig.Add("EnAdditionalGridX", AxisXAdditionalGridEnabled);
-			tmObjConfig.Add("ScaleXPos", XScateSelectedIndex);
+			tmObjConfig.Add("ScaleXPos", XScaleSelectedIndex);
 
 			tmObjConfig.Add("EnMainGridY", AxisYMainGridEnabled);
 			tmObjConfig.Add("EnAdditionalGridY", AxisYAdditionalGridEnabled);
-			tmObjConfig.Add("ScaleYPos", YScateSelectedIndex);
+			tmObjConfig.Add("ScaleYPos", YScaleSelectedIndex);
 
 			tmObjConfig.Add("EnCursorsX", IsCursorsVerticalEnable);
 			tmObjConfig.Add("EnCursorsY", IsCursorsHorizontalEnable);
@@ -2459,8 +2459,8 @@ namespace EVTELIN.Terminal.Core
 				AxisYMainGridEnabled = (Boolean)tmObjConfig.GetValue("EnMainGridY");
 				AxisYAdditionalGridEnabled = (Boolean)tmObjConfig.GetValue("EnAdditionalGridY");
 
-				XScateSelectedIndex = (int)tmObjConfig.GetValue("ScaleXPos");
-				YScateSelectedIndex = (int)tmObjConfig.GetValue("ScaleYPos");
+				XScaleSelectedIndex = (int)tmObjConfig.GetValue("ScaleXPos");
+				YScaleSelectedIndex = (int)tmObjConfig.GetValue("ScaleYPos");
 
 				IsAnnotationSampleRateShowEnable = (Boolean)tmObjConfig.GetValue("AnnotationSampleRateEn");
 				IsAnnotationMinimumShowEnable = (Boolean)tmObjConfig.GetValue("AnnotationMinimumEn");
@@ -2510,8 +2510,8 @@ namespace EVTELIN.Terminal.Core
 			AxisYMainGridEnabled = true;
 			AxisYAdditionalGridEnabled = false;
 
-			XScateSelectedIndex = 6;
-			YScateSelectedIndex = 6;
+			XScaleSelectedIndex = 6;
+			YScaleSelectedIndex = 6;
 
 			IsAnnotationSampleRateShowEnable = true;
 			IsAnnotationMinimumShowEnable = true;
@@ -2546,11 +2546,11 @@ namespace EVTELIN.Terminal.Core
 
 			tmObjConfig.Add("EnMainGridX", AxisXMainGridEnabled);
 			tmObjConfig.Add("EnAdditionalGridX", AxisXAdditionalGridEnabled);
-			tmObjConfig.Add("ScaleXPos", XScateSelectedIndex);
+			tmObjConfig.Add("ScaleXPos", XScaleSelectedIndex);
 
 			tmObjConfig.Add("EnMainGridY", AxisYMainGridEnabled);
 			tmObjConfig.Add("EnAdditionalGridY", AxisYAdditionalGridEnabled);
-			tmObjConfig.Add("ScaleYPos", YScateSelectedIndex);
+			tmObjConfig.Add("ScaleYPos", YScaleSelectedIndex);
 
 			tmObjConfig.Add("EnCursorsX", IsCursorsVerticalEnable);
 			tmObjConfig.Add("EnCursorsY", IsCursorsHorizontalEnable);

@@ -42,7 +42,7 @@ namespace ComTerminal.Tests
 			viewModel.MonitorFontSizeSelectedIndex = 1;
 			viewModel.ChannelEnableConfig(7, true);
 			viewModel.AxisYAdditionalGridEnabled = true;
-			viewModel.YScateSelectedIndex = 2;
+			viewModel.YScaleSelectedIndex = 2;
 			viewModel.IsAnnotationMaximumShowEnable = false;
 			viewModel.IsCursorsHorizontalEnable = true;
 			viewModel.IndexOfComPortStopBits = 1;
@@ -55,7 +55,7 @@ namespace ComTerminal.Tests
 			Assert.Equal(1, loaded.MonitorFontSizeSelectedIndex);
 			Assert.True(loaded.mEnableChannel7);
 			Assert.True(loaded.AxisYAdditionalGridEnabled);
-			Assert.Equal(2, loaded.YScateSelectedIndex);
+			Assert.Equal(2, loaded.YScaleSelectedIndex);
 			Assert.False(loaded.IsAnnotationMaximumShowEnable);
 			Assert.True(loaded.IsCursorsHorizontalEnable);
 			Assert.Equal(1, loaded.IndexOfComPortStopBits);
