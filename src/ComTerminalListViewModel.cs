@@ -97,7 +97,7 @@ namespace EVTELIN.Terminal.Core
 		private String ConfigurationFilePath = AppDomain.CurrentDomain.BaseDirectory + "/System/app.cfg";
 
 		private string comPortReceivedData;
-		private bool newDataAveliable = false;
+		private bool newDataAvailable = false;
 		private MessageStruct mainConsoleMessage;
 		private bool comPortSettingsIsOpen = true;
 		private bool terminalSettingsIsOpen = true;
@@ -264,20 +264,20 @@ namespace EVTELIN.Terminal.Core
 			}
 		}
 
-		public bool NewDataAveliable
+		public bool NewDataAvailable
 		{
 			get
 			{
-				return this.newDataAveliable;
+				return this.newDataAvailable;
 			}
 			set
 			{
-				if (this.newDataAveliable == value)
+				if (this.newDataAvailable == value)
 				{
 					return;
 				}
-				this.newDataAveliable = value;
-				this.OnPropertyChanged("NewDataAveliable");
+				this.newDataAvailable = value;
+				this.OnPropertyChanged("NewDataAvailable");
 			}
 		}
 
