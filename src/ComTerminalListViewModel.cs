@@ -655,7 +655,7 @@ namespace EVTELIN.Terminal.Core
 			}
 		}
 
-		public bool mEnableChannel0
+		public bool EnableChannel0
 		{
 			get
 			{
@@ -668,11 +668,11 @@ namespace EVTELIN.Terminal.Core
 					return;
 				}
 				this.enableChannel0 = value;
-				this.OnPropertyChanged("mEnableChannel0");
+				this.OnPropertyChanged("EnableChannel0");
 			}
 		}
 
-		public bool mEnableChannel1
+		public bool EnableChannel1
 		{
 			get
 			{
@@ -685,11 +685,11 @@ namespace EVTELIN.Terminal.Core
 					return;
 				}
 				this.enableChannel1 = value;
-				this.OnPropertyChanged("mEnableChannel1");
+				this.OnPropertyChanged("EnableChannel1");
 			}
 		}
 
-		public bool mEnableChannel2
+		public bool EnableChannel2
 		{
 			get
 			{
@@ -702,11 +702,11 @@ namespace EVTELIN.Terminal.Core
 					return;
 				}
 				this.enableChannel2 = value;
-				this.OnPropertyChanged("mEnableChannel2");
+				this.OnPropertyChanged("EnableChannel2");
 			}
 		}
 
-		public bool mEnableChannel3
+		public bool EnableChannel3
 		{
 			get
 			{
@@ -719,11 +719,11 @@ namespace EVTELIN.Terminal.Core
 					return;
 				}
 				this.enableChannel3 = value;
-				this.OnPropertyChanged("mEnableChannel3");
+				this.OnPropertyChanged("EnableChannel3");
 			}
 		}
 
-		public bool mEnableChannel4
+		public bool EnableChannel4
 		{
 			get
 			{
@@ -736,11 +736,11 @@ namespace EVTELIN.Terminal.Core
 					return;
 				}
 				this.enableChannel4 = value;
-				this.OnPropertyChanged("mEnableChannel4");
+				this.OnPropertyChanged("EnableChannel4");
 			}
 		}
 
-		public bool mEnableChannel5
+		public bool EnableChannel5
 		{
 			get
 			{
@@ -753,11 +753,11 @@ namespace EVTELIN.Terminal.Core
 					return;
 				}
 				this.enableChannel5 = value;
-				this.OnPropertyChanged("mEnableChannel5");
+				this.OnPropertyChanged("EnableChannel5");
 			}
 		}
 
-		public bool mEnableChannel6
+		public bool EnableChannel6
 		{
 			get
 			{
@@ -770,11 +770,11 @@ namespace EVTELIN.Terminal.Core
 					return;
 				}
 				this.enableChannel6 = value;
-				this.OnPropertyChanged("mEnableChannel6");
+				this.OnPropertyChanged("EnableChannel6");
 			}
 		}
 
-		public bool mEnableChannel7
+		public bool EnableChannel7
 		{
 			get
 			{
@@ -787,7 +787,7 @@ namespace EVTELIN.Terminal.Core
 					return;
 				}
 				this.enableChannel7 = value;
-				this.OnPropertyChanged("mEnableChannel7");
+				this.OnPropertyChanged("EnableChannel7");
 			}
 		}
 
@@ -2320,42 +2320,42 @@ namespace EVTELIN.Terminal.Core
 		#region Terminal functions
 
 		/// <summary>
-		/// Channels 0 to 7 map to mEnableChannel0 to mEnableChannel7. Any other number changes no
+		/// Channels 0 to 7 map to EnableChannel0 to EnableChannel7. Any other number changes no
 		/// channel but still sets ConnectionState to ValueChanged.
 		/// </summary>
 		public void ChannelEnableConfig(int channel, bool state)
 		{
 			if (channel == 0)
 			{
-				mEnableChannel0 = state;
+				EnableChannel0 = state;
 			}
 			else if (channel == 1)
 			{
-				mEnableChannel1 = state;
+				EnableChannel1 = state;
 			}
 			else if (channel == 2)
 			{
-				mEnableChannel2 = state;
+				EnableChannel2 = state;
 			}
 			else if (channel == 3)
 			{
-				mEnableChannel3 = state;
+				EnableChannel3 = state;
 			}
 			else if (channel == 4)
 			{
-				mEnableChannel4 = state;
+				EnableChannel4 = state;
 			}
 			else if (channel == 5)
 			{
-				mEnableChannel5 = state;
+				EnableChannel5 = state;
 			}
 			else if (channel == 6)
 			{
-				mEnableChannel6 = state;
+				EnableChannel6 = state;
 			}
 			else if (channel == 7)
 			{
-				mEnableChannel7 = state;
+				EnableChannel7 = state;
 			}
 			this.ConnectionState = ComPortConnectionState.ValueChanged;
 		}
@@ -2381,14 +2381,14 @@ namespace EVTELIN.Terminal.Core
 			tmObjConfig.Add("FontSizePos", MonitorFontSizeSelectedIndex);
 			tmObjConfig.Add("Background", MonitorBackground);
 
-			tmObjConfig.Add("Ch0En", mEnableChannel0);
-			tmObjConfig.Add("Ch1En", mEnableChannel1);
-			tmObjConfig.Add("Ch2En", mEnableChannel2);
-			tmObjConfig.Add("Ch3En", mEnableChannel3);
-			tmObjConfig.Add("Ch4En", mEnableChannel4);
-			tmObjConfig.Add("Ch5En", mEnableChannel5);
-			tmObjConfig.Add("Ch6En", mEnableChannel6);
-			tmObjConfig.Add("Ch7En", mEnableChannel7);
+			tmObjConfig.Add("Ch0En", EnableChannel0);
+			tmObjConfig.Add("Ch1En", EnableChannel1);
+			tmObjConfig.Add("Ch2En", EnableChannel2);
+			tmObjConfig.Add("Ch3En", EnableChannel3);
+			tmObjConfig.Add("Ch4En", EnableChannel4);
+			tmObjConfig.Add("Ch5En", EnableChannel5);
+			tmObjConfig.Add("Ch6En", EnableChannel6);
+			tmObjConfig.Add("Ch7En", EnableChannel7);
 
 			tmObjConfig.Add("EnMainGridX", AxisXMainGridEnabled);
 			tmObjConfig.Add("EnAdditionalGridX", AxisXAdditionalGridEnabled);
@@ -2445,14 +2445,14 @@ namespace EVTELIN.Terminal.Core
 				// Only the index into the font size list is stored, not MonitorFontSize itself.
 				MonitorFontSizeSelectedIndex = (int)tmObjConfig.GetValue("FontSizePos");
 
-				mEnableChannel0 = (Boolean)tmObjConfig.GetValue("Ch0En");
-				mEnableChannel1 = (Boolean)tmObjConfig.GetValue("Ch1En");
-				mEnableChannel2 = (Boolean)tmObjConfig.GetValue("Ch2En");
-				mEnableChannel3 = (Boolean)tmObjConfig.GetValue("Ch3En");
-				mEnableChannel4 = (Boolean)tmObjConfig.GetValue("Ch4En");
-				mEnableChannel5 = (Boolean)tmObjConfig.GetValue("Ch5En");
-				mEnableChannel6 = (Boolean)tmObjConfig.GetValue("Ch6En");
-				mEnableChannel7 = (Boolean)tmObjConfig.GetValue("Ch7En");
+				EnableChannel0 = (Boolean)tmObjConfig.GetValue("Ch0En");
+				EnableChannel1 = (Boolean)tmObjConfig.GetValue("Ch1En");
+				EnableChannel2 = (Boolean)tmObjConfig.GetValue("Ch2En");
+				EnableChannel3 = (Boolean)tmObjConfig.GetValue("Ch3En");
+				EnableChannel4 = (Boolean)tmObjConfig.GetValue("Ch4En");
+				EnableChannel5 = (Boolean)tmObjConfig.GetValue("Ch5En");
+				EnableChannel6 = (Boolean)tmObjConfig.GetValue("Ch6En");
+				EnableChannel7 = (Boolean)tmObjConfig.GetValue("Ch7En");
 
 				AxisXMainGridEnabled = (Boolean)tmObjConfig.GetValue("EnMainGridX");
 				AxisXAdditionalGridEnabled = (Boolean)tmObjConfig.GetValue("EnAdditionalGridX");
@@ -2496,14 +2496,14 @@ namespace EVTELIN.Terminal.Core
 			MonitorBackground = "000000";
 			MonitorFontSizeSelectedIndex = 3;
 
-			mEnableChannel0 = true;
-			mEnableChannel1 = true;
-			mEnableChannel2 = true;
-			mEnableChannel3 = true;
-			mEnableChannel4 = false;
-			mEnableChannel5 = false;
-			mEnableChannel6 = false;
-			mEnableChannel7 = false;
+			EnableChannel0 = true;
+			EnableChannel1 = true;
+			EnableChannel2 = true;
+			EnableChannel3 = true;
+			EnableChannel4 = false;
+			EnableChannel5 = false;
+			EnableChannel6 = false;
+			EnableChannel7 = false;
 
 			AxisXMainGridEnabled = true;
 			AxisXAdditionalGridEnabled = false;
@@ -2535,14 +2535,14 @@ namespace EVTELIN.Terminal.Core
 			tmObjConfig.Add("FontSizePos", MonitorFontSizeSelectedIndex);
 			tmObjConfig.Add("Background", MonitorBackground);
 
-			tmObjConfig.Add("Ch0En", mEnableChannel0);
-			tmObjConfig.Add("Ch1En", mEnableChannel1);
-			tmObjConfig.Add("Ch2En", mEnableChannel2);
-			tmObjConfig.Add("Ch3En", mEnableChannel3);
-			tmObjConfig.Add("Ch4En", mEnableChannel4);
-			tmObjConfig.Add("Ch5En", mEnableChannel5);
-			tmObjConfig.Add("Ch6En", mEnableChannel6);
-			tmObjConfig.Add("Ch7En", mEnableChannel7);
+			tmObjConfig.Add("Ch0En", EnableChannel0);
+			tmObjConfig.Add("Ch1En", EnableChannel1);
+			tmObjConfig.Add("Ch2En", EnableChannel2);
+			tmObjConfig.Add("Ch3En", EnableChannel3);
+			tmObjConfig.Add("Ch4En", EnableChannel4);
+			tmObjConfig.Add("Ch5En", EnableChannel5);
+			tmObjConfig.Add("Ch6En", EnableChannel6);
+			tmObjConfig.Add("Ch7En", EnableChannel7);
 
 			tmObjConfig.Add("EnMainGridX", AxisXMainGridEnabled);
 			tmObjConfig.Add("EnAdditionalGridX", AxisXAdditionalGridEnabled);

@@ -27,8 +27,8 @@ namespace ComTerminal.Tests
 		{
 			Assert.True(viewModel.AllowAutoScroll);
 			Assert.Equal(3, viewModel.MonitorFontSizeSelectedIndex);
-			Assert.True(viewModel.mEnableChannel0);
-			Assert.False(viewModel.mEnableChannel7);
+			Assert.True(viewModel.EnableChannel0);
+			Assert.False(viewModel.EnableChannel7);
 			Assert.Equal(4, viewModel.IndexOfComPortBaudRate);
 			Assert.Equal(27, JObject.Parse(File.ReadAllText(this.configFile)).Count);
 		}
@@ -53,7 +53,7 @@ namespace ComTerminal.Tests
 			Assert.False(loaded.AllowAutoScroll);
 			Assert.Equal("112233", loaded.MonitorBackground);
 			Assert.Equal(1, loaded.MonitorFontSizeSelectedIndex);
-			Assert.True(loaded.mEnableChannel7);
+			Assert.True(loaded.EnableChannel7);
 			Assert.True(loaded.AxisYAdditionalGridEnabled);
 			Assert.Equal(2, loaded.YScaleSelectedIndex);
 			Assert.False(loaded.IsAnnotationMaximumShowEnable);

@@ -75,15 +75,15 @@ namespace ComTerminal.Tests
 		{
 			this.viewModel.ChannelEnableConfig(5, true);
 
-			Assert.True(this.viewModel.mEnableChannel5);
+			Assert.True(this.viewModel.EnableChannel5);
 			Assert.Equal(ComPortConnectionState.ValueChanged, this.viewModel.ConnectionState);
 
 			ComTerminalListViewModel other = new ComTerminalListViewModel();
 			other.ChannelEnableConfig(8, false);
 
 			Assert.Equal(ComPortConnectionState.ValueChanged, other.ConnectionState);
-			Assert.True(other.mEnableChannel0 && other.mEnableChannel3);
-			Assert.False(other.mEnableChannel4 || other.mEnableChannel7);
+			Assert.True(other.EnableChannel0 && other.EnableChannel3);
+			Assert.False(other.EnableChannel4 || other.EnableChannel7);
 		}
 
 		[Fact]
